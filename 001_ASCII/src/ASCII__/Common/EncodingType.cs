@@ -100,7 +100,7 @@ namespace Common
         {
             int len = asc.Length;
 
-            byte[] myByte = new byte[len];
+            byte[] myByte = new ASCIIEncoding().GetBytes(asc);
 
             String temp="";
             for (int i = 0; i < len; i++)
