@@ -25,10 +25,11 @@ namespace LinePrint.Tests
     public class LinePrintDataTests
     {
         static PageInfo Page(string content, string direction = "横向", string align = "居左",
-            string border = "无", string length = "自动", Material material = null)
+            string border = "无", string length = "自动", Material material = null, string serial = null)
         {
             PageInfo page = new PageInfo(material ?? new Material());
             page.Content = content;
+            page.SerialNumber = serial;
             page.FontName = "4号字,2";
             page.Direction = direction;
             page.TextAlign = align;
@@ -46,8 +47,14 @@ namespace LinePrint.Tests
         [Fact]
         public void ExampleLaysOutTwoLinesReportsAndDraws()
         {
+            //与示例一样从 UTF-8 文本文件读入内容
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "WX-101 电源↗+\n接地线↘2\n");
+            string content = File.ReadAllText(file, Common.EncodingType.GetType(file)).TrimEnd(ControlChar.NewLine);
+            File.Delete(file);
+
             Document document = new Document();
-            PageInfo page = Page("WX-101 电源↗+\n接地线↘2", "横向", "居中", "方框", "自动", document.Material);
+            PageInfo page = Page(content, "横向", "居中", "方框", "自动", document.Material);
             document.PageList.Add(page);
 
             PageData data = page.PageData;
@@ -225,18 +232,7 @@ namespace LinePrint.Tests
             string[] serials = { "【000-999】,1,10", "【  0-999】,0,9", "【A-Z】,A,Z", "【a-z】,a,z", "【00-FF】,00,FF", "无" };
             string[] contents = { "WX###", "WX###", "WX#", "WX#", "WX##", "WX" };
             for (int i = 0; i < serials.Length; i++)
-            {
-                PageInfo page = new PageInfo(new Material());
-                page.Content = "WX" + ControlChar.SerialNum;
-                page.SerialNumber = serials[i];
-                page.FontName = "4号字";
-                page.Direction = "横向";
-                page.TextAlign = "居左";
-                page.BorderStyle = "无";
-                page.Length = "自动";
-                page.AssignData();
-                Assert.Equal(contents[i], page.PageData.LineList[0].Content);
-            }
+                Assert.Equal(contents[i], Page("WX" + ControlChar.SerialNum, serial: serials[i]).PageData.LineList[0].Content);
         }
 
         [Fact]
