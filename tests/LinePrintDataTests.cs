@@ -39,6 +39,14 @@ namespace LinePrint.Tests
             return page;
         }
 
+        static Material MaterialOf(int nameIndex, int diameterIndex)
+        {
+            Material material = new Material();
+            material.NameIndex = nameIndex;
+            material.DiameterIndex = diameterIndex;
+            return material;
+        }
+
         static string Fields(FontStyle fs)
         {
             return string.Join(",", typeof(FontStyle).GetFields().Select(f => f.GetValue(fs)));
@@ -71,9 +79,10 @@ namespace LinePrint.Tests
         [Fact]
         public void FontsLoadDefaultsSaveAndClone()
         {
-            string loaded = string.Join(";", FontStyleConfigList.ConfigList.Take(8).Select(Fields));
+            Func<string> all = () => string.Join(";", FontStyleConfigList.ConfigList.Take(8).Select(Fields));
+            string loaded = all();
             FontStyleConfigList.ResumeXMLFileDefault();
-            Assert.Equal(string.Join(";", FontStyleConfigList.ConfigList.Take(8).Select(Fields)), loaded);
+            Assert.Equal(all(), loaded);
 
             FontStyle font7 = FontStyleConfigList.Items("7号字");
             try
@@ -105,9 +114,7 @@ namespace LinePrint.Tests
         [Fact]
         public void MaterialTableHeightsFontsAndResumeDefault()
         {
-            Material material = new Material();
-            material.NameIndex = 1;
-            material.DiameterIndex = 2;//贴纸 12.0毫米
+            Material material = MaterialOf(1, 2);//贴纸 12.0毫米
             material.GetDefaultFont();
             Assert.Equal(144, material.GetMaterialHeight());
             Assert.Equal("4号字", material.DefaultFontName);
@@ -121,19 +128,12 @@ namespace LinePrint.Tests
             try
             {
                 File.WriteAllText(file, original.Replace(">144<", ">150<"));
-                Material changed = new Material();
-                changed.NameIndex = 1;
-                changed.DiameterIndex = 2;
+                Material changed = MaterialOf(1, 2);
                 Assert.Equal(150, changed.GetMaterialHeight());
 
                 changed.ResumeDefault();
-                Material resumed = new Material();
-                resumed.NameIndex = 1;
-                resumed.DiameterIndex = 2;
-                Assert.Equal(144, resumed.GetMaterialHeight());
-                resumed.NameIndex = 0;
-                resumed.DiameterIndex = 1;
-                Assert.Equal(66, resumed.GetMaterialHeight());
+                Assert.Equal(144, MaterialOf(1, 2).GetMaterialHeight());
+                Assert.Equal(66, MaterialOf(0, 1).GetMaterialHeight());
             }
             finally { File.WriteAllText(file, original); }
         }
@@ -214,14 +214,11 @@ namespace LinePrint.Tests
             Assert.True(Page("A\nB\nC").PageData.OutOfHeightRange);
             Assert.False(Page("A\nB").PageData.OutOfHeightRange);
 
-            Material tube = new Material();
-            tube.DiameterIndex = 1;//套管 0.75毫米 高66
-            Assert.True(Page("A\nB", material: tube).PageData.OutOfHeightRange);
+            //套管 0.75毫米 高66
+            Assert.True(Page("A\nB", material: MaterialOf(0, 1)).PageData.OutOfHeightRange);
 
             //贴纸在材料上垂直居中，但不超出打印头
-            Material label = new Material();
-            label.NameIndex = 1;
-            label.DiameterIndex = 2;//贴纸 12.0毫米 高144
+            Material label = MaterialOf(1, 2);//贴纸 12.0毫米 高144
             Assert.Equal(52, Page("A", material: label).PageData.ContentOffsetY);
             Assert.Equal(13, Page("A\nB", material: label).PageData.ContentOffsetY);
         }
