@@ -28,6 +28,11 @@ namespace LinePrint.Tests
             Assert.Same(Encoding.UTF8, TypeOf(new byte[] { 0xEF, 0xBB, 0xBF, 0x41 }));
             Assert.Same(Encoding.BigEndianUnicode, TypeOf(0xFE, 0xFF, 0x00, 0x41));
             Assert.Same(Encoding.Unicode, TypeOf(0xFF, 0xFE, 0x41, 0x00));
+            //BOM 之后是中文，或只有 BOM、只有一个字节
+            Assert.Same(Encoding.Unicode, TypeOf(0xFF, 0xFE, 0x35, 0x75));
+            Assert.Same(Encoding.BigEndianUnicode, TypeOf(0xFE, 0xFF, 0x75, 0x35));
+            Assert.Same(Encoding.Unicode, TypeOf(0xFF, 0xFE));
+            Assert.Same(Encoding.Default, TypeOf(0xFE));
             //GB2312 的"电源"不是 UTF-8
             Assert.Same(Encoding.Default, TypeOf(0xB5, 0xE7, 0xD4, 0xB4));
 
@@ -51,6 +56,9 @@ namespace LinePrint.Tests
             Assert.Equal("电源", GFunction.GetChsFromHex("B5E7D4B4"));
             //奇数长度补空格
             Assert.Equal("41B5E7D4B420", GFunction.GetHexFromChs("A电源"));
+            //小于 0x10 的字节也是两位
+            Assert.Equal("4109", GFunction.GetHexFromChs("A\t"));
+            Assert.Equal("A\t", GFunction.GetChsFromHex(GFunction.GetHexFromChs("A\t")));
             Assert.Throws<ArgumentNullException>(() => GFunction.GetChsFromHex(null));
         }
 
@@ -66,6 +74,9 @@ namespace LinePrint.Tests
 
             Assert.Equal("X" + symbol + "Y", GFunction.strTostrI2("X[A1]Y"));
             Assert.Equal("X" + symbol, GFunction.strTostrI2("X[A1]"));
+            //之后不足两个字符的不是符号代码
+            Assert.Equal("X[A", GFunction.strTostrI2("X[A"));
+            Assert.Equal("X" + symbol + "▶", GFunction.strTostrI("X▶A1z▶"));
         }
 
         [Fact]

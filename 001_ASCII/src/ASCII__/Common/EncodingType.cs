@@ -29,11 +29,11 @@ namespace Common
             {
                 reVal = Encoding.UTF8;
             }
-            else if (ss[0] == 0xFE && ss[1] == 0xFF && ss[2] == 0x00)
+            else if (ss.Length >= 2 && ss[0] == 0xFE && ss[1] == 0xFF)
             {
                 reVal = Encoding.BigEndianUnicode;
             }
-            else if (ss[0] == 0xFF && ss[1] == 0xFE && ss[2] == 0x41)
+            else if (ss.Length >= 2 && ss[0] == 0xFF && ss[1] == 0xFE)
             {
                 reVal = Encoding.Unicode;
             }
@@ -123,7 +123,7 @@ namespace Common
             string str = "";
             for (int i = 0; i < bytes.Length; i++)
             {
-                str += string.Format("{0:X}", bytes[i]);
+                str += string.Format("{0:X2}", bytes[i]);
             }
             return str;
         }
@@ -159,6 +159,7 @@ namespace Common
             do
             {
                 index = str.IndexOf('▶');    //查找第一個▶的位置
+                if (index + 2 >= str.Length) break;    //▶之后不足两个字符，不是符号代码
                 if (index >= 0)
                 {
 
@@ -179,6 +180,7 @@ namespace Common
             do
             {
                 index = str.IndexOf('[');    //查找第一個[的位置
+                if (index + 2 >= str.Length) break;    //[之后不足两个字符，不是符号代码
                 if (index >= 0)
                 {
 
