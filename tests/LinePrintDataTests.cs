@@ -68,12 +68,12 @@ namespace LinePrint.Tests
             PageData data = page.PageData;
             Assert.Equal(2, data.LineList.Count);
             Assert.Contains("共计拆分成 2行", data.OutPutReport());
-            Assert.Equal(new[] { 249, 90, 187, 82 }, new[] { data.Width, data.Height, data.ContentWidth, data.ContentHeight });
+            Assert.Equal(new[] { 347, 90, 285, 82 }, new[] { data.Width, data.Height, data.ContentWidth, data.ContentHeight });
             Assert.False(data.OutOfHeightRange);
             Assert.Contains("打印机句柄：0", document.PrinterInfo.OutputReport());
 
             Bitmap image = data.OutputImage(Color.LightGray);
-            Assert.Equal(new Size(263, 102), image.Size);
+            Assert.Equal(new Size(361, 102), image.Size);
         }
 
         [Fact]
@@ -134,6 +134,11 @@ namespace LinePrint.Tests
                 changed.ResumeDefault();
                 Assert.Equal(144, MaterialOf(1, 2).GetMaterialHeight());
                 Assert.Equal(66, MaterialOf(0, 1).GetMaterialHeight());
+
+                //首次运行没有物料文件，生成默认物料表
+                File.Delete(file);
+                Assert.Equal(144, MaterialOf(1, 2).GetMaterialHeight());
+                Assert.Equal(original, File.ReadAllText(file));
             }
             finally { File.WriteAllText(file, original); }
         }
@@ -158,23 +163,23 @@ namespace LinePrint.Tests
         public void HorizontalAndVerticalSizes()
         {
             LineData across = Page("AB电↗x").PageData.LineList[0];
-            Assert.Equal(new[] { 80, 40 }, new[] { across.Width, across.Height });
-            Assert.Equal(new[] { 24, 40, 40, 40, 12, 24 }, across.ParagraphList.SelectMany(p => new[] { p.Width, p.Height }));
-            Assert.Equal(new[] { 28, 54, 96 }, across.ParagraphList.Select(p => p.Left));
+            Assert.Equal(new[] { 108, 40 }, new[] { across.Width, across.Height });
+            Assert.Equal(new[] { 52, 40, 40, 40, 12, 24 }, across.ParagraphList.SelectMany(p => new[] { p.Width, p.Height }));
+            Assert.Equal(new[] { 28, 82, 124 }, across.ParagraphList.Select(p => p.Left));
             Assert.Equal(new[] { 0, 0, 16 }, across.ParagraphList.Select(p => p.Bottom));
 
             LineData down = Page("AB电↗x", "纵向").PageData.LineList[0];
             Assert.Equal(new[] { 124, 54 }, new[] { down.Width, down.Height });
-            Assert.Equal(new[] { 82, 11, 40, 40, 24, 12 }, down.ParagraphList.SelectMany(p => new[] { p.Width, p.Height }));
+            Assert.Equal(new[] { 82, 25, 40, 40, 24, 12 }, down.ParagraphList.SelectMany(p => new[] { p.Width, p.Height }));
             Assert.Equal(new[] { 28, 112, 112 }, down.ParagraphList.Select(p => p.Left));
-            Assert.Equal(new[] { 14, 0, 42 }, down.ParagraphList.Select(p => p.Bottom));
+            Assert.Equal(new[] { 7, 0, 42 }, down.ParagraphList.Select(p => p.Bottom));
         }
 
         [Fact]
         public void AlignmentAndLength()
         {
             string[] aligns = { "居左", "居中", "居右" };
-            int[] autoLeft = { 28, 57, 86 };
+            int[] autoLeft = { 28, 43, 58 };
             int[] fixedOffset = { 28, 139, 250 };
             for (int i = 0; i < 3; i++)
             {
@@ -201,9 +206,9 @@ namespace LinePrint.Tests
             PageData none = Page("AB").PageData;
             PageData underline = Page("AB", border: "下划线").PageData;
             PageData frame = Page("AB", border: "方框").PageData;
-            Assert.Equal(new[] { 40, 0, 80 }, new[] { none.Height, none.ContentOffsetY, none.Width });
-            Assert.Equal(new[] { 42, 2, 80 }, new[] { underline.Height, underline.ContentOffsetY, underline.Width });
-            Assert.Equal(new[] { 48, 4, 86, 31 }, new[] { frame.Height, frame.ContentOffsetY, frame.Width, frame.ContentOffsetX });
+            Assert.Equal(new[] { 40, 0, 108 }, new[] { none.Height, none.ContentOffsetY, none.Width });
+            Assert.Equal(new[] { 42, 2, 108 }, new[] { underline.Height, underline.ContentOffsetY, underline.Width });
+            Assert.Equal(new[] { 48, 4, 114, 31 }, new[] { frame.Height, frame.ContentOffsetY, frame.Width, frame.ContentOffsetX });
             Assert.Equal(4, frame.LineList[0].Bottom);
         }
 
@@ -240,12 +245,12 @@ namespace LinePrint.Tests
             ParagraphData paragraph = line.ParagraphList[2];
             Assert.Equal(new Size(line.Width + 5, line.Height + 5), line.OutputImage().Size);
             Assert.Equal(new Size(paragraph.Width + 5, paragraph.Height + 5), paragraph.OutputImage().Size);
-            Assert.Equal(new Size(80 + 28 * 2 + 14, 98 + 4), data.OutputImage(Color.White).Size);
+            Assert.Equal(new Size(108 + 28 * 2 + 14, 98 + 4), data.OutputImage(Color.White).Size);
 
             //超界的页面也画出来，宽度按内容
             PageData outOfRange = Page("AB电↗x\nCD\nEF", "横向", "居左", "无", "定长：5").PageData;
             Assert.True(outOfRange.OutOfWidthRange && outOfRange.OutOfHeightRange);
-            Assert.Equal(new Size(28 + 80 + 28 + 14, 124 + 4), outOfRange.OutputImage(Color.White).Size);
+            Assert.Equal(new Size(28 + 108 + 28 + 14, 124 + 4), outOfRange.OutputImage(Color.White).Size);
         }
 
         [Fact]

@@ -123,7 +123,7 @@ namespace LinePrint.Data
 
             fontstyle = ConfigList[3];
             fontstyle.FontName = "4号字";
-            fontstyle.EnFontWidth = 11;
+            fontstyle.EnFontWidth = 25;
             fontstyle.EnFontHeight = 40;
             fontstyle.ChFontHeight = 40;
             fontstyle.ChFontWidth = 40;

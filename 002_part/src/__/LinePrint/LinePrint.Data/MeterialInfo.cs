@@ -233,6 +233,12 @@ namespace LinePrint.Data
             DataSet ds = new DataSet("ConfigParams");
 
             string strExcelFileName = Application.StartupPath;
+            //首次运行还没有物料文件时，生成默认物料表
+            if (!System.IO.File.Exists(strExcelFileName + "//MeterialInfo.xml"))
+            {
+                ResumeDefault();
+                return;
+            }
             ds.ReadXml(strExcelFileName + "//MeterialInfo.xml");
 
             dt = ds.Tables[0];
