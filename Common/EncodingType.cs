@@ -16,24 +16,21 @@ namespace Common
 
        public static Encoding GetType(FileStream fs)
        {
-            byte[] Unicode = new byte[] { 0xFF, 0xFE, 0x41 };
-            byte[] UnicodeBIG = new byte[] { 0xFE, 0xFF, 0x00 };
-            byte[] UTF8 = new byte[] { 0xEF, 0xBB, 0xBF }; //带BOM
             Encoding reVal = Encoding.Default;
 
             BinaryReader r = new BinaryReader(fs, System.Text.Encoding.Default);
-            int i;
-            int.TryParse(fs.Length.ToString(), out i);
-            byte[] ss = r.ReadBytes(i);
-            if (IsUTF8Bytes(ss) || (ss[0] == 0xEF && ss[1] == 0xBB && ss[2] == 0xBF))
+            int length;
+            int.TryParse(fs.Length.ToString(), out length);
+            byte[] bytes = r.ReadBytes(length);
+            if (IsUTF8Bytes(bytes) || (bytes[0] == 0xEF && bytes[1] == 0xBB && bytes[2] == 0xBF)) //带BOM
             {
                 reVal = Encoding.UTF8;
             }
-            else if (ss.Length >= 2 && ss[0] == 0xFE && ss[1] == 0xFF)
+            else if (bytes.Length >= 2 && bytes[0] == 0xFE && bytes[1] == 0xFF)
             {
                 reVal = Encoding.BigEndianUnicode;
             }
-            else if (ss.Length >= 2 && ss[0] == 0xFF && ss[1] == 0xFE)
+            else if (bytes.Length >= 2 && bytes[0] == 0xFF && bytes[1] == 0xFE)
             {
                 reVal = Encoding.Unicode;
             }
@@ -90,10 +87,8 @@ namespace Common
         {
             char[] values = str.ToCharArray();
 
-            ASCIIEncoding BB = new ASCIIEncoding();
-            byte[] cc=new byte[values.Length];
-            cc = BB.GetBytes(values);
-            return cc;
+            ASCIIEncoding ascii = new ASCIIEncoding();
+            return ascii.GetBytes(values);
         }
 
         public string AsciiToString(string asc)
@@ -106,8 +101,8 @@ namespace Common
             for (int i = 0; i < len; i++)
             {
                 ASCIIEncoding tempenc = new ASCIIEncoding();
-                char[] CS = tempenc.GetChars(myByte);
-                temp = temp + CS[i];
+                char[] chars = tempenc.GetChars(myByte);
+                temp = temp + chars[i];
             }
             return temp;
         }
@@ -149,8 +144,7 @@ namespace Common
             }
             System.Text.Encoding chs = System.Text.Encoding.GetEncoding("gb2312");
 
-            string fctStr=chs.GetString(comBuffer);
-            return fctStr;
+            return chs.GetString(comBuffer);
         }
 
         public static string strTostrI(string str)

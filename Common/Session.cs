@@ -87,7 +87,7 @@ namespace Common
 
 
         private static string shows = "";
-        private static int i = 0;
+        private static int number = 0;
         public static string Shows
         {
             get
@@ -98,18 +98,18 @@ namespace Common
             {
                 if (value == "QK")
                 {
-                    i = 0;
+                    number = 0;
                     shows = "";
                 }
                 else if(value == "BJ")
                 {
-                    i++;
-                    shows = shows + i + "[" + DateTime.Now.ToString("HH:mm:ss fff") + "]-----------标记线--------------" + "\r\n";
+                    number++;
+                    shows = shows + number + "[" + DateTime.Now.ToString("HH:mm:ss fff") + "]-----------标记线--------------" + "\r\n";
                 }
                 else
                 {
-                    i++;
-                    shows = shows + i + "[" + DateTime.Now.ToString("HH:mm:ss fff") + "]" + value ;
+                    number++;
+                    shows = shows + number + "[" + DateTime.Now.ToString("HH:mm:ss fff") + "]" + value ;
                 }
             }
         }
@@ -156,8 +156,7 @@ namespace Common
         {
             get
             {
-                int value = System.Convert.ToInt32(System.Convert.ToDouble( MDBC) * 12);
-                return value;
+                return System.Convert.ToInt32(MDBC * 12);
             }
         }
 
@@ -165,8 +164,7 @@ namespace Common
         {
             get
             {
-                int value = System.Convert.ToInt32(System.Convert.ToDouble(ZDBC) * 12);
-                return value;
+                return System.Convert.ToInt32(ZDBC * 12);
             }
         }
 
@@ -174,8 +172,7 @@ namespace Common
         {
             get
             {
-                int value = System.Convert.ToInt32(System.Convert.ToDouble(YWBC) * 12);
-                return value;
+                return System.Convert.ToInt32(YWBC * 12);
             }
         }
     }
