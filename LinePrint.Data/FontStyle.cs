@@ -225,11 +225,11 @@ namespace LinePrint.Data
         public static void LoadConfigParamsFromXML()
         {
             string exeDir = System.Windows.Forms.Application.StartupPath;
-            string accs = exeDir + @"\XMLFontInfo.xml";
+            string xmlFileName = exeDir + @"\XMLFontInfo.xml";
             System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
             try
             {
-                xmldoc.Load(accs);
+                xmldoc.Load(xmlFileName);
             }
             catch (Exception ex)
             {
@@ -270,11 +270,11 @@ namespace LinePrint.Data
         {
 
             string exeDir = System.Windows.Forms.Application.StartupPath;
-            string accs = exeDir + @"\XMLFontInfo.xml";
+            string xmlFileName = exeDir + @"\XMLFontInfo.xml";
             System.Xml.XmlDocument xmldoc = new System.Xml.XmlDocument();
             try
             {
-                xmldoc.Load(accs);
+                xmldoc.Load(xmlFileName);
             }
             catch (Exception ex)
             {
@@ -309,7 +309,7 @@ namespace LinePrint.Data
                 xnl.SelectSingleNode("SplitOffset").InnerText = fontstyle.SplitOffset.ToString();
             }
 
-            xmldoc.Save(accs);//保存文件
+            xmldoc.Save(xmlFileName);//保存文件
 
 
         }

@@ -52,12 +52,12 @@ namespace LinePrint.Data
             }
             else
             {
-                FontStyle fs1 = FontStyleConfigList.Items(this.FontStyle.MarkFontName);
+                FontStyle markFontStyle = FontStyleConfigList.Items(this.FontStyle.MarkFontName);
                 //如果是上下标段落
                 if (this.Language == Language.英文)
-                    fontSize = new System.Drawing.Size(fs1.EnFontWidth, fs1.EnFontHeight);
+                    fontSize = new System.Drawing.Size(markFontStyle.EnFontWidth, markFontStyle.EnFontHeight);
                 else
-                    fontSize = new System.Drawing.Size(fs1.ChFontWidth, fs1.ChFontHeight);
+                    fontSize = new System.Drawing.Size(markFontStyle.ChFontWidth, markFontStyle.ChFontHeight);
             }
 
             //标准方向是宽度为纵向高度，高度为横向高度
@@ -167,7 +167,6 @@ namespace LinePrint.Data
             //准备一张指定尺寸的图片，按照竖直方向保存
             Bitmap image = new Bitmap(Width + 5, Height + 5);
             Graphics graphics = Graphics.FromImage(image);
-            Pen fillRect = new Pen(Color.Fuchsia, 2);
             //第一遍图形学要求，填充背景为白色
             graphics.FillRectangle(Brushes.White, 0, 0, image.Width, image.Height);
             //然后填内容，后期添加下划线，由于下划线是飘在上面的，在去边框时候为了防止意外剪切，我这里前期多绘制了一圈线条
@@ -187,12 +186,12 @@ namespace LinePrint.Data
             }
             else
             {
-                FontStyle fs1 = FontStyleConfigList.Items(this.FontStyle.MarkFontName);
+                FontStyle markFontStyle = FontStyleConfigList.Items(this.FontStyle.MarkFontName);
                 //如果是上下标段落
                 if (this.Language == Language.英文)
-                    fontSize = new System.Drawing.Size(fs1.EnFontWidth, fs1.EnFontHeight);
+                    fontSize = new System.Drawing.Size(markFontStyle.EnFontWidth, markFontStyle.EnFontHeight);
                 else
-                    fontSize = new System.Drawing.Size(fs1.ChFontWidth, fs1.ChFontHeight);
+                    fontSize = new System.Drawing.Size(markFontStyle.ChFontWidth, markFontStyle.ChFontHeight);
             }
             graphics.FillRectangle(Brushes.DarkOrange, rf.Left, rf.Top, rf.Width, rf.Height);
             //image里保存的是横向坐标系
@@ -282,7 +281,6 @@ namespace LinePrint.Data
             //准备一张指定尺寸的图片，按照竖直方向保存
             Bitmap image = new Bitmap(Width + 5, Height + 5);
             Graphics graphics = Graphics.FromImage(image);
-            Pen fillRect = new Pen(Color.Fuchsia, 2);
             //第一遍图形学要求，填充背景为白色
             graphics.FillRectangle(Brushes.White, 0, 0, image.Width, image.Height);
             //然后填内容，后期添加下划线，由于下划线是飘在上面的，在去边框时候为了防止意外剪切，我这里前期多绘制了一圈线条
@@ -332,11 +330,11 @@ namespace LinePrint.Data
         /// <summary>
         /// 获取指定字符的语言类型
         /// </summary>
-        /// <param name="str"></param>
+        /// <param name="c"></param>
         /// <returns></returns>
-        private Language getLanguage(char str)
+        private Language getLanguage(char c)
         {
-            if (str <= (char)127)
+            if (c <= 127)
                 return Language.英文;
             else
                 return Language.中文;
@@ -502,7 +500,6 @@ namespace LinePrint.Data
             int tLeft = 0;
             int charSpace = this.FontStyle.CharSpace;
             int markCharSpace = FontStyleConfigList.Items(FontStyle.MarkFontName).CharSpace;
-            int markHeight = FontStyleConfigList.Items(FontStyle.MarkFontName).EnFontHeight;
             if (this.Direction == Direction.横向)
             {
                 for (int i = 0; i < ParagraphList.Count; i++)
@@ -558,7 +555,6 @@ namespace LinePrint.Data
             Height = 0;
             int charSpace = this.FontStyle.CharSpace;
             int markCharSpace = FontStyleConfigList.Items(FontStyle.MarkFontName).CharSpace;
-            int markHeight = FontStyleConfigList.Items(FontStyle.MarkFontName).EnFontHeight;
 
             //根据绘制方向不同
             Left = 0;

@@ -224,22 +224,22 @@ namespace LinePrint.Data
             DataSet ds = new DataSet("ConfigParams");
             ds.Tables.Add(dt);
 
-            string strExcelFileName = Application.StartupPath;
-            ds.WriteXml(strExcelFileName + "//MeterialInfo.xml");
+            string exeDir = Application.StartupPath;
+            ds.WriteXml(exeDir + "//MeterialInfo.xml");
         }
 
         public void LoadMaterialList()
         {
             DataSet ds = new DataSet("ConfigParams");
 
-            string strExcelFileName = Application.StartupPath;
+            string exeDir = Application.StartupPath;
             //首次运行还没有物料文件时，生成默认物料表
-            if (!System.IO.File.Exists(strExcelFileName + "//MeterialInfo.xml"))
+            if (!System.IO.File.Exists(exeDir + "//MeterialInfo.xml"))
             {
                 ResumeDefault();
                 return;
             }
-            ds.ReadXml(strExcelFileName + "//MeterialInfo.xml");
+            ds.ReadXml(exeDir + "//MeterialInfo.xml");
 
             dt = ds.Tables[0];
         }

@@ -264,7 +264,7 @@ namespace LinePrint.Data
             iWidth = ContentWidth;
             iHeight = ContentHeight;
 
-            RectangleF rectangleContentSpace = new RectangleF((float)iLeft, (float)iTop, (float)iWidth, (float)iHeight);
+            RectangleF rectangleContentSpace = new RectangleF(iLeft, iTop, iWidth, iHeight);
             rectangleContentSpace.Inflate(1, 1);
             pen = new Pen(Color.DodgerBlue, 1.0f);
             pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
@@ -279,7 +279,7 @@ namespace LinePrint.Data
                 iWidth = line.Width;
                 iHeight = line.Height;
 
-                RectangleF rectangleLine = new RectangleF((float)iLeft, (float)iTop, (float)iWidth, (float)iHeight);
+                RectangleF rectangleLine = new RectangleF(iLeft, iTop, iWidth, iHeight);
                 graphics.DrawRectangle(Pens.RoyalBlue, rectangleLine.Left, rectangleLine.Top, rectangleLine.Width, rectangleLine.Height);
 
                 for (int j = 0; j < line.ParagraphList.Count; j++)
@@ -290,7 +290,7 @@ namespace LinePrint.Data
                         iWidth = paragraph.Width;
                         iHeight = paragraph.Height;
 
-                        RectangleF rectangleParagraph = new RectangleF((float)iLeft, (float)iTop, (float)iWidth, (float)iHeight);
+                        RectangleF rectangleParagraph = new RectangleF(iLeft, iTop, iWidth, iHeight);
                         rectangleParagraph.Inflate(-1, -1);
                         if (j % 2 == 0)
                             graphics.FillRectangle(Brushes.CadetBlue, rectangleParagraph.Left, rectangleParagraph.Top, rectangleParagraph.Width, rectangleParagraph.Height);
@@ -460,9 +460,9 @@ namespace LinePrint.Data
             }
             else
             {
-                int itmp = int.Parse(pageInfo.Length.Split('：')[1]);
+                int iLength = int.Parse(pageInfo.Length.Split(ControlChar.SepLength)[1]);
 
-                Width = itmp *12;
+                Width = iLength *12;
 
                 if (this.TextAlign == Data.TextAlign.居左)
                     ContentOffsetX = iMargin;
@@ -519,7 +519,7 @@ namespace LinePrint.Data
 
         private int GetMargin()
         {
-            return this.MarginLeftRight[this.pageInfo.MaterialInfo.NameIndex, FontStyleConfigList.GetIndex((FontStyle)this.FontStyle)];
+            return this.MarginLeftRight[this.pageInfo.MaterialInfo.NameIndex, FontStyleConfigList.GetIndex(this.FontStyle)];
         }
 
 
